@@ -115,7 +115,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
 
         // Subscribers receive the handler before playerHandler is stored and before the mode setup
         // below runs.
-        OnPlayerSpawned(carGO.GetComponent<TCS_PlayerHandler>());
+        OnPlayerSpawned?.Invoke(carGO.GetComponent<TCS_PlayerHandler>());
 
         playerHandler = carGO.GetComponent<TCS_PlayerHandler>();
         
@@ -183,7 +183,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
         // of this coroutine.
         yield return new WaitForSeconds(2);
 
-        OnPlayerDied();
+        OnPlayerDied?.Invoke();
         // TotalPlays rises once per spawn, so the interstitial shows on every third play, e.g.
         // plays 3, 6, 9.
         if (PlayerPrefs.GetInt("TotalPlays") % 3 == 0)
@@ -228,6 +228,9 @@ public class TCS_GameplayHandler : MonoBehaviour {
         // Resetting to zero restarts the video ad cooldown after a revive.
         cooldownTimeForVideoAd = 0;
         gameStarted = true;
+
+        Time.timeScale = TCS_Properties.Instance.timeScale;
+        AudioListener.pause = false;
 
     }
     #endregion
