@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Instance: the scene's T, found on first access.</summary>
+/// <summary>Gives T an Instance, found in the scene on first access.</summary>
 public class TCS_Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 
     private static T _Instance;
