@@ -125,9 +125,9 @@ public class TCS_GameplayHandler : MonoBehaviour {
                 //set the reference for the camera
                 vehicleCamera.SetPlayerCar(carGO.gameObject);
                 //add 1 to FreeRoamPlays
-                int freeRoamTime = PlayerPrefs.GetInt("FreeRoamPlays");
-                freeRoamTime++;
-                PlayerPrefs.SetInt("FreeRoamPlays", freeRoamTime);
+                int freeRoamPlays = PlayerPrefs.GetInt("FreeRoamPlays");
+                freeRoamPlays++;
+                PlayerPrefs.SetInt("FreeRoamPlays", freeRoamPlays);
                 gameStarted = true;
                 break;
             case GameType.highwayMode:
@@ -143,9 +143,9 @@ public class TCS_GameplayHandler : MonoBehaviour {
                 vehicleCamera.distance = 6.5f;
                 vehicleCamera.height = 7.5f;
                 vehicleCamera.reverseCam = false;
-                int highwayTime = PlayerPrefs.GetInt("TotalHighwayPlays");
-                highwayTime++;
-                PlayerPrefs.SetInt("TotalHighwayPlays", highwayTime);
+                int highwayPlays = PlayerPrefs.GetInt("TotalHighwayPlays");
+                highwayPlays++;
+                PlayerPrefs.SetInt("TotalHighwayPlays", highwayPlays);
                 gameStarted = true;
                 break;
             case GameType.arenaMode:
